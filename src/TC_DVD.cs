@@ -1,0 +1,98 @@
+using System;
+
+namespace WelleRia
+{
+    /// <summary>
+    /// Mpeg2形式(DVD)を表すクラスです。
+    /// </summary>
+    [Serializable]
+    public sealed class TC_DVD : TC_FileType
+    {
+        /// <summary>
+        /// SelectFormat returns 1 to 4 for these entries in order; SetFormat treats 0 as automatic.
+        /// </summary>
+        private static string[] _formats = new string[] {
+            "48.000KHz, 16 Bit, Stereo MPEG", 
+			"48.000KHz, 16 Bit, Stereo LPCM", 
+			"48.000KHz, 16 Bit, Mono MPEG",
+            "48.000KHz, 16 Bit, Mono LPCM"
+        };
+
+		#region constructor
+        internal TC_DVD(string alias, int encoding, string extension,
+            bool sizeRestrictionEnabled, bool supportBitrate)
+            : base(alias, encoding, extension, sizeRestrictionEnabled,
+            supportBitrate, _formats)
+        {
+        }
+		#endregion
+
+        /// <summary>
+        /// Stereo gives 1, or 2 for encoding standard 3. Mono gives 3, or 4 for standard 3. Any
+        /// other mode, including automatic, gives 3. Sample rate is ignored.
+        /// </summary>
+        public override int SelectFormat(int audioChannelMode, int audioSampleRate,
+            int audioEncodingStd)
+        {
+            if (audioChannelMode == AUDIO_CHANNEL_MODE_STEREO)
+            {
+                // 3 = LPCM
+                if (audioEncodingStd != 3)
+                {
+                    return 1;
+                }
+                else
+                {
+                    return 2;
+                }
+            }
+            else if (audioChannelMode == AUDIO_CHANNEL_MODE_MONO)
+            {
+                if (audioEncodingStd != 3)
+                {
+                    return 3;
+                }
+                else
+                {
+                    return 4;
+                }
+            }
+            return 3;
+        }
+
+        public override void SetFormat(int curSel, ref int audioChannelMode, ref int audioSampleRate,
+            ref int audioEncodingStd)
+        {
+            // Every case writes encoding standard 0, so 1 and 2 (and 3 and 4) produce identical
+            // settings. Case 0 leaves the sample rate alone, and values outside 0 to 4 change
+            // nothing.
+            switch (curSel)
+            {
+                case 0:
+                    audioChannelMode = 0;
+                    audioEncodingStd = 0;
+                    break;
+                case 1:
+                    audioChannelMode = 2;
+                    audioEncodingStd = 0;
+                    audioSampleRate = 48000;
+                    break;
+                case 2:
+                    audioChannelMode = 2;
+                    audioEncodingStd = 0;
+                    audioSampleRate = 48000;
+                    break;
+                case 3:
+                    audioChannelMode = 1;
+                    audioEncodingStd = 0;
+                    audioSampleRate = 48000;
+                    break;
+                case 4:
+                    audioChannelMode = 1;
+                    audioEncodingStd = 0;
+                    audioSampleRate = 48000;
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+
+namespace WelleRia
+{
+    /// <summary>
+    /// PSP(Play Station Portable) file type
+    /// </summary>
+    [Serializable]	
+	public sealed class TC_PSP : TC_FileType
+	{
+		/// <summary>
+		/// The list index plus one is the selection number that SelectFormat returns and SetFormat
+		/// accepts; selection 0 means automatic. The first entry is the default.
+		/// </summary>
+		private static string[] _formats = new string[]{
+														   "24.000KHz, 16 Bit, Stereo MPEG" //default for PSP
+														   ,"24.000KHz, 16 Bit, Stereo LPCM"
+													   };
+		internal TC_PSP(string alias, int encoding, string extension, bool sizeRestrictionEnabled, bool supportBitrate) : base(alias, encoding, extension, sizeRestrictionEnabled, supportBitrate, _formats)
+		{
+		}
+
+		/// <summary>
+		/// Maps audio settings to a selection number. Any channel mode other than stereo or mono
+		/// falls through to 3, not to 0 (automatic). Returns 3 and 4 even though the list holds
+		/// only two entries.
+		/// </summary>
+		public override int SelectFormat(int audioChannelMode, int audioSampleRate, int audioEncodingStd)
+		{
+            if (audioChannelMode == (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO)
+            {
+                if (audioEncodingStd != (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM)
+                    return 1;
+                else
+                    return 2;
+            }
+            else if (audioChannelMode == (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_MONO)
+            {
+                if (audioEncodingStd != (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM)
+                    return 3;
+                else
+                    return 4;
+            }
+            return 3;
+		}
+
+		/// <summary>
+		/// Reverse of SelectFormat. Selection 0 leaves the sample rate as it was; an unknown
+		/// selection changes nothing. Every case sets the encoding to automatic, so LPCM chosen
+		/// here does not survive a later SelectFormat round trip.
+		/// </summary>
+		public override void SetFormat(int curSel, ref int audioChannelMode, ref int audioSampleRate, ref int audioEncodingStd)
+		{
+			switch (curSel)
+			{
+                case 0:
+                    audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_AUTO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;					
+                    break;
+                case 1:
+                    audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
+                    audioSampleRate = 48000;						
+                    break;		
+                case 2:
+                    audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
+                    audioSampleRate = 48000; 						
+                    break;		
+                case 3:
+                    audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_MONO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
+                    audioSampleRate = 48000; 						
+                    break;		
+                case 4:
+                    audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_MONO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
+                    audioSampleRate = 48000;						
+                    break;			
+                default:						
+                    break;
+			}
+		}    
+	}
+}
