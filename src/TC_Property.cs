@@ -140,6 +140,6 @@ namespace WelleRia
         public TC_FlipRotation FlipRotationMode;
         public bool KeepAspectRatio;
         public TC_FileType DstType;
-        public TC_AudioProperty AudioProperty;
+        public TC_AudioProperty AudioProperty = new TC_AudioProperty();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 namespace WelleRia
@@ -23,45 +24,73 @@ namespace WelleRia
         /// The order of these declarations has no effect on the call; COM dispatches through the
         /// interface below.
         /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void MyDummyMethod();
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void CheckFilters(out uint uOK);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void StopTranscode();
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void GetTranscodeProgress(out _TRANSCODE_STATUS_INFO lptsi);
 
         /// <summary>
         /// Strings go across as ANSI, so path characters outside the current code page are lost.
         /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void GetSizeAndDuration([MarshalAs(UnmanagedType.LPStr), In] string pszSourceFile, out uint lpdwDuration, out long llSize);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void EndTranscode();
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void IsMCE_DTVSource([MarshalAs(UnmanagedType.LPStr), In] string pszSourceFile);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void GetTranscodeErrorCode(out uint lpdwErrorCode);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void GetTranscoderParms([In, Out] ref _TRANSCODE_PARAMETERS pTranscode_parms);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void InitializeTranscode([MarshalAs(UnmanagedType.LPStr), In] string pszSourceFile, [MarshalAs(UnmanagedType.LPStr), In] string pszDestFile, [In, Out] ref _TRANSCODE_PARAMETERS pTranscode_parms, out _SOURCE_FILE_INFO lpSourceInfo);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void SetTranscoderParms([In, Out] ref _TRANSCODE_PARAMETERS pTranscode_parms);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void GetDefaultParms([In, Out] ref _TRANSCODE_PARAMETERS pTranscode_parms);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void Transcode();
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void GetOutputInfo([In, Out] ref _TRANSCODE_PARAMETERS pTranscode_parms, out _DEST_FILE_INFO lpDestInfo);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void SetupTranscodeSource([In, Out] ref _SOURCE_FILE_INFO lpSourceInfo, [MarshalAs(UnmanagedType.LPStr), In] string pszSourceFile);
 
         /// <summary>
         /// Gets output parameters that would yield a file of the given byte count.
         /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void GetOutputParamFromDestinationFileSize([In] long llByte, out _TRANSCODE_PARAMETERS pOutTranscode_ui_parms);
 
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
         public virtual extern void SetTranscodeDestinationFile([MarshalAs(UnmanagedType.LPStr), In] string szFileName);
+    }
+
+    /// <summary>
+    /// Coclass interface of the transcoder component: new ATIXCodeComponent() creates an
+    /// ATIXCodeComponentClass.
+    /// </summary>
+    [Guid("B699F2FD-FE50-4804-9AF5-8B5B8282905F")]
+    [CoClass(typeof(ATIXCodeComponentClass))]
+    [ComImport]
+    public interface ATIXCodeComponent : IATITranscodeComp
+    {
     }
 
     /// <summary>
