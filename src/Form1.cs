@@ -135,8 +135,7 @@ namespace WelleRia
             comboBoxAudio.Items.Clear();
             comboBoxAudio.Items.Add("Auto");
             comboBoxAudio.Items.AddRange(type.AudioFormats);
-            int selection = type.SelectFormat(_component.AudioChannelMode, _component.AudioSampleRate, _component.AudioStandard);
-            comboBoxAudio.SelectedIndex = selection < comboBoxAudio.Items.Count ? selection : 0;
+            comboBoxAudio.SelectedIndex = type.SelectFormat(_component.AudioChannelMode, _component.AudioSampleRate, _component.AudioStandard);
             propertyGridOptions.Refresh();
         }
 

@@ -183,7 +183,7 @@ namespace WelleRia
 
                 //going...
                 // Stop encoding when job is done or transcoder is off 
-                while (0 == pInfo.bEOSReceived || 0 != pInfo.dwTranscodeState)
+                while (0 == pInfo.bEOSReceived && 0 != pInfo.dwTranscodeState)
                 {
                     //check for cancel
                     if (_EncodingStop)
@@ -389,6 +389,7 @@ namespace WelleRia
 			        // a new component instance.
 			        if(this._EncodingParam.vidBitrateInfo.dwStandardMin > this._EncodingParam.vidBitrateInfo.dwStandardMax )
 			        {
+				        Marshal.ReleaseComObject(component);
 				        component = new ATIXCodeComponentClass();
 				        component.GetDefaultParms(ref _EncodingParam);
 			        }

@@ -21,9 +21,8 @@ namespace WelleRia
 		}
 
 		/// <summary>
-		/// Maps audio settings to a selection number. Any channel mode other than stereo or mono
-		/// falls through to 3, not to 0 (automatic). Returns 3 and 4 even though the list holds
-		/// only two entries.
+		/// Maps audio settings to a selection number. The list holds only stereo entries, so mono
+		/// and any other channel mode give 0 (automatic).
 		/// </summary>
 		public override int SelectFormat(int audioChannelMode, int audioSampleRate, int audioEncodingStd)
 		{
@@ -37,17 +36,16 @@ namespace WelleRia
             else if (audioChannelMode == (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_MONO)
             {
                 if (audioEncodingStd != (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM)
-                    return 3;
+                    return 0;
                 else
-                    return 4;
+                    return 0;
             }
-            return 3;
+            return 0;
 		}
 
 		/// <summary>
 		/// Reverse of SelectFormat. Selection 0 leaves the sample rate as it was; an unknown
-		/// selection changes nothing. Every case sets the encoding to automatic, so LPCM chosen
-		/// here does not survive a later SelectFormat round trip.
+		/// selection changes nothing. The listed entries set 24 kHz, and 2 sets LPCM.
 		/// </summary>
 		public override void SetFormat(int curSel, ref int audioChannelMode, ref int audioSampleRate, ref int audioEncodingStd)
 		{
@@ -60,12 +58,12 @@ namespace WelleRia
                 case 1:
                     audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO;
                     audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
-                    audioSampleRate = 48000;						
+                    audioSampleRate = 24000;						
                     break;		
                 case 2:
                     audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO;
-                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
-                    audioSampleRate = 48000; 						
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM;
+                    audioSampleRate = 24000; 						
                     break;		
                 case 3:
                     audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_MONO;

@@ -24,8 +24,8 @@ namespace WelleRia
         }
 
         /// <summary>
-        /// Channel modes other than stereo or mono give 3, not 0. The numbering here follows the
-        /// list, while SetFormat uses another numbering.
+        /// Channel modes other than stereo or mono give 0 (automatic). The numbering here follows
+        /// the list, as SetFormat's does.
         /// </summary>
         public override int SelectFormat(int audioChannelMode, int audioSampleRate, int audioEncodingStd)
         {
@@ -43,13 +43,13 @@ namespace WelleRia
                 else
                     return 4;
             }
-            return 3;
+            return 0;
         }
 
         /// <summary>
-        /// Accepts selections 0 to 6, including 44.1 kHz and 32 kHz rates the list does not show.
-        /// Here 2 means 48 kHz mono, whereas SelectFormat returns 2 for stereo LPCM, so a round
-        /// trip can switch stereo to mono. Encoding is always reset to automatic.
+        /// Accepts selections 0 to 6: 1 to 4 follow the list, and 5 and 6 give 32 kHz, which the
+        /// list does not show. The LPCM entries, 2 and 4, set LPCM; the others reset the encoding
+        /// to automatic.
         /// </summary>
         public override void SetFormat(int curSel, ref int audioChannelMode, ref int audioSampleRate, ref int audioEncodingStd)
         {
@@ -65,19 +65,19 @@ namespace WelleRia
                     audioSampleRate = 48000;						
                     break;		
                 case 2:
+                    audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM;
+                    audioSampleRate = 48000;						
+                    break;		
+                case 3:
                     audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_MONO;
                     audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 48000;						
                     break;		
-                case 3:
-                    audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO;
-                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
-                    audioSampleRate = 44100;						
-                    break;		
                 case 4:
                     audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_MONO;
-                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
-                    audioSampleRate = 44100;						
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM;
+                    audioSampleRate = 48000;						
                     break;			
                 case 5:
                     audioChannelMode = (int)TC_AudioChannel.AUDIO_CHANNEL_MODE_STEREO;

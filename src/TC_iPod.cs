@@ -29,7 +29,7 @@ namespace WelleRia
 
 		/// <summary>
 		/// Stereo gives 1, or 2 for encoding standard 3. Mono gives 3, or 4 for standard 3. Any
-		/// other mode, including automatic, gives 3. Sample rate is ignored.
+		/// other mode, including automatic, gives 0. Sample rate is ignored.
 		/// </summary>
 		public override int SelectFormat(int audioChannelMode, int audioSampleRate,
             int audioEncodingStd)
@@ -57,15 +57,14 @@ namespace WelleRia
                     return 4;
                 }
             }
-            return 3;
+            return 0;
         }
 
         public override void SetFormat(int curSel, ref int audioChannelMode, ref int audioSampleRate,
             ref int audioEncodingStd)
         {
-            // Every nonzero case writes 48000 Hz and encoding standard 0, so paired positions
-            // produce identical settings. Case 0 leaves the sample rate alone, and values outside
-            // 0 to 4 change nothing.
+            // The LPCM entries, 2 and 4, write encoding standard 3 and the others 0. Case 0 leaves
+            // the sample rate alone, and values outside 0 to 4 change nothing.
             switch (curSel)
             {
                 case 0:
@@ -79,7 +78,7 @@ namespace WelleRia
                     break;
                 case 2:
                     audioChannelMode = 2;
-                    audioEncodingStd = 0;
+                    audioEncodingStd = 3;
                     audioSampleRate = 48000;
                     break;
                 case 3:
@@ -89,7 +88,7 @@ namespace WelleRia
                     break;
                 case 4:
                     audioChannelMode = 1;
-                    audioEncodingStd = 0;
+                    audioEncodingStd = 3;
                     audioSampleRate = 48000;
                     break;
             }

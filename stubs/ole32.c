@@ -234,6 +234,7 @@ static HRESULT InitializeTranscode(Component *self, const char *source, const ch
     pthread_mutex_lock(&self->lock);
     memset(&self->status, 0, sizeof self->status);
     self->status.dwSize = sizeof self->status;
+    self->status.dwTranscodeState = 1;
     self->stop = 0;
     self->running = 1;
     pthread_mutex_unlock(&self->lock);
@@ -280,7 +281,8 @@ static HRESULT Transcode(Component *self)
         pthread_mutex_unlock(&self->lock);
     }
     pthread_mutex_lock(&self->lock);
-    self->status.bEOSReceived = 1;
+    /* End of stream only when the whole source was copied; a failure or a stop just turns it off. */
+    self->status.bEOSReceived = written == total;
     self->status.dwTranscodeState = 0;
     self->running = 0;
     pthread_cond_broadcast(&self->ended);

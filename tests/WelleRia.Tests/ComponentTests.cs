@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace WelleRia.Tests
@@ -116,6 +117,19 @@ namespace WelleRia.Tests
                 Assert.True(percents[i] > percents[i - 1]);
             }
             Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(component.EncodingDestination));
+        }
+
+        [Fact]
+        public void EncodeEndsWhenTheTranscoderTurnsOffBeforeTheEnd()
+        {
+            TC_Component component = new TC_Component();
+            component.InitParam(MpegFile.Write(1150000, ClipSize), TC_FileType.Default);
+            // The stand-in can't write into a missing folder, so it turns off with no end of stream.
+            component.EncodingDestination = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "out.mpg");
+
+            List<bool> ended = new List<bool>();
+            Assert.True(Task.Run(() => component.Encode(null, null, null, byCancel => ended.Add(byCancel))).Wait(10000));
+            Assert.Equal(new[] { false }, ended);
         }
 
         [Fact]

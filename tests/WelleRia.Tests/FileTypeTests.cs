@@ -37,16 +37,30 @@ namespace WelleRia.Tests
             Assert.Equal(1, vcd.SelectFormat(2, 22050, 1));
             Assert.Equal(0, vcd.SelectFormat(0, 44100, 1));
 
-            // Standard 3 (LPCM) picks the second of a pair.
-            Assert.Equal(2, TC_FileType.GetInstance("MPEG HD 720p").SelectFormat(2, 48000, 3));
-            Assert.Equal(4, TC_FileType.GetInstance("WMV9 GENERIC").SelectFormat(1, 48000, 3));
+            // Each type's entries and automatic (0) come back as set, as the audio list shows them.
+            int channelMode, sampleRate, standard;
+            foreach (TC_FileType type in TC_FileType.GetInstances())
+            {
+                for (int selection = 0; selection <= type.AudioFormats.Length; selection++)
+                {
+                    channelMode = 2; sampleRate = 44100; standard = 1;
+                    type.SetFormat(selection, ref channelMode, ref sampleRate, ref standard);
+                    Assert.Equal(selection, type.SelectFormat(channelMode, sampleRate, standard));
+                }
+            }
+            // PSP lists no mono entry; WMV's mono MPEG and both PSP entries set the rates they show.
+            TC_FileType wmv = TC_FileType.GetInstance("WMV9 GENERIC");
+            TC_FileType psp = TC_FileType.GetInstance("MPEG4 (PSP compatible)");
+            Assert.Equal(0, psp.SelectFormat(1, 24000, 1));
 
-            // Automatic mode gives each four-entry type's fallback.
-            Assert.Equal(1, TC_FileType.GetInstance("MPEG HD 720p").SelectFormat(0, 48000, 1));
-            Assert.Equal(3, TC_FileType.GetInstance("DVD Mpeg").SelectFormat(0, 48000, 1));
-            Assert.Equal(3, TC_FileType.GetInstance("H.264").SelectFormat(0, 48000, 1));
+            channelMode = 2; sampleRate = 44100; standard = 1;
+            wmv.SetFormat(3, ref channelMode, ref sampleRate, ref standard);
+            Assert.Equal(new[] { 1, 48000, 0 }, new[] { channelMode, sampleRate, standard });
 
-            int channelMode = 2, sampleRate = 44100, standard = 1;
+            psp.SetFormat(2, ref channelMode, ref sampleRate, ref standard);
+            Assert.Equal(new[] { 2, 24000, 3 }, new[] { channelMode, sampleRate, standard });
+
+            channelMode = 2; sampleRate = 44100; standard = 1;
             mpeg.SetFormat(4, ref channelMode, ref sampleRate, ref standard);
             Assert.Equal(new[] { 1, 44100, 0 }, new[] { channelMode, sampleRate, standard });
 
