@@ -5,10 +5,7 @@ using System.Runtime.InteropServices;
 namespace WelleRia
 {
     public delegate void EncodeStarted(long totalTimeEstimated);
-    /// <summary>
-    /// The third argument carries the whole status block, not only the frame rate.
-    /// </summary>
-    public delegate void EncodeGoing(int percent, ulong totalTimeEstimated, _TRANSCODE_STATUS_INFO fps);
+    public delegate void EncodeGoing(int percent, ulong totalTimeEstimated, _TRANSCODE_STATUS_INFO status);
     public delegate void EncodeEnded(bool byCancel);
     public delegate void EncodeCancelled();
     /// <summary>
