@@ -36,8 +36,7 @@ namespace WelleRia
         {
             if (audioChannelMode == AUDIO_CHANNEL_MODE_STEREO)
             {
-                // 3 = LPCM
-                if (audioEncodingStd != 3)
+                if (audioEncodingStd != (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM)
                 {
                     return 1;
                 }
@@ -48,7 +47,7 @@ namespace WelleRia
             }
             else if (audioChannelMode == AUDIO_CHANNEL_MODE_MONO)
             {
-                if (audioEncodingStd != 3)
+                if (audioEncodingStd != (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM)
                 {
                     return 3;
                 }
@@ -68,27 +67,27 @@ namespace WelleRia
             switch (curSel)
             {
                 case 0:
-                    audioChannelMode = 0;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_AUTO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     break;
                 case 1:
-                    audioChannelMode = 2;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 48000;
                     break;
                 case 2:
-                    audioChannelMode = 2;
-                    audioEncodingStd = 3;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM;
                     audioSampleRate = 48000;
                     break;
                 case 3:
-                    audioChannelMode = 1;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_MONO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 48000;
                     break;
                 case 4:
-                    audioChannelMode = 1;
-                    audioEncodingStd = 3;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_MONO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_LPCM;
                     audioSampleRate = 48000;
                     break;
             }

@@ -10,8 +10,8 @@ namespace WelleRia
     public abstract class TC_FileType
     {
         /// <summary>
-        /// SelectFormat overrides compare against these values, and SetFormat writes the same
-        /// numbers as literals 0, 1 and 2.
+        /// The channel modes that SelectFormat takes and SetFormat writes; the same numbers as
+        /// TC_AudioChannel.
         /// </summary>
         public const int AUDIO_CHANNEL_MODE_AUTO = 0;
         public const int AUDIO_CHANNEL_MODE_MONO = 1;

@@ -80,37 +80,37 @@ namespace WelleRia
             switch (curSel)
             {
                 case 0:
-                    audioChannelMode = 0;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_AUTO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     break;
                 case 1:
-                    audioChannelMode = 2;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 48000;
                     break;
                 case 2:
-                    audioChannelMode = 1;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_MONO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 48000;
                     break;
                 case 3:
-                    audioChannelMode = 2;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 44100;
                     break;
                 case 4:
-                    audioChannelMode = 1;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_MONO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 44100;
                     break;
                 case 5:
-                    audioChannelMode = 2;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_STEREO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 32000;
                     break;
                 case 6:
-                    audioChannelMode = 1;
-                    audioEncodingStd = 0;
+                    audioChannelMode = AUDIO_CHANNEL_MODE_MONO;
+                    audioEncodingStd = (int)TC_AudioEncoding.AUDIO_ENCODING_AUTO;
                     audioSampleRate = 32000;
                     break;
             }
