@@ -36,7 +36,6 @@ namespace WelleRia
             // The input-name buffer gets its fixed size before InitParam passes this struct by ref
             // to the component.
             _SourceInfo.szInput = new sbyte[260];				
-			_EncodingParam = new _TRANSCODE_PARAMETERS();
         }
 
 		/// <summary>
@@ -162,8 +161,6 @@ namespace WelleRia
                 //make sure transcoding is going
                 _TRANSCODE_STATUS_INFO pInfo;
 
-                pInfo = new _TRANSCODE_STATUS_INFO();
-
                 //get progress
                 pTranscodeComponent.GetTranscodeProgress(out pInfo);
 
@@ -212,10 +209,9 @@ namespace WelleRia
                             // Scales the reported time to 100 percent. For example, 30 at 25
                             // percent gives 30 x 100 / 25 = 120. At 0 percent it yields 0, which
                             // avoids a division by zero.
-                            ulong duration = (ulong)
-                                (iPercentageProgress > 0 ?
+                            ulong duration = iPercentageProgress > 0 ?
                                  (pInfo.llTotalTimeForTranscoding * 100) / (ulong)iPercentageProgress
-                                : 0);
+                                : 0;
                             eg_(iPercentageProgress, duration, pInfo);
                         }
                     }
@@ -282,14 +278,14 @@ namespace WelleRia
                 property.VideoBitrate = paramTranscode.dwTargetBitrate;
                 property.VideoWidth = paramTranscode.szVideoSize.cx;
                 property.VideoHeight = paramTranscode.szVideoSize.cy;
-                property.BalanceSQ = (int)paramTranscode.nEncodeSpeedVsQuality;
+                property.BalanceSQ = paramTranscode.nEncodeSpeedVsQuality;
                 // Always true; this value is not read from the component.
                 property.KeepAspectRatio = true;
 
                 // Only GOP mode 1 maps to closed; every other value maps to open.
                 property.ClosedGOP = (paramTranscode.dwGOPMode == 1);
                 property.GOPSequence = TC_GOPSequence.GetInstance(paramTranscode.nGOPSequence);
-                property.FramesPerGOP = (int)paramTranscode.nFramesPerGOP;
+                property.FramesPerGOP = paramTranscode.nFramesPerGOP;
 
                 property.AspectRatioMode = (TC_AspectRatio)paramTranscode.nAspectRatioMode;
                 property.FlipRotationMode = (TC_FlipRotation)paramTranscode.nFlipOrRotation;
@@ -318,7 +314,7 @@ namespace WelleRia
         /// </summary>
         public void GetDestinationInfo(out long estimatedFileSize,out int estimatedDuration)
 		{
-			_DEST_FILE_INFO info = new _DEST_FILE_INFO();
+			_DEST_FILE_INFO info;
 			IATITranscodeComp component = new ATIXCodeComponentClass();
 
             try

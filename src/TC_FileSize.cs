@@ -14,7 +14,7 @@ namespace WelleRia
         /// 1 CD, 2 DVD).
         /// </summary>
         private static TC_FileSize auto = new TC_FileSize(0, "Auto");
-        private static TC_FileSize cd = new TC_FileSize((((long)650) * 1024) * 1024, "CD_650MB");
+        private static TC_FileSize cd = new TC_FileSize(650 * 1024 * 1024, "CD_650MB");
         /// <summary>
         /// 4,724,464,128 is beyond int range, so the size is kept as long.
         /// </summary>

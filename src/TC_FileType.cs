@@ -33,7 +33,7 @@ namespace WelleRia
         /// Registry keyed by alias. It stays empty until Initialize runs, so until then every
         /// lookup returns null or fails.
         /// </summary>
-        private static Dictionary<string, object> _all = new Dictionary<string, object>();
+        private static Dictionary<string, TC_FileType> _all = new Dictionary<string, TC_FileType>();
         private static TC_FileType _default = null;
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace WelleRia
         {
             // An unknown alias throws KeyNotFoundException, unlike the int overload, which returns
             // null.
-            return _all[aliasName] as TC_FileType;
+            return _all[aliasName];
         }
 
         /// <summary>

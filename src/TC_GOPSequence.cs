@@ -17,9 +17,8 @@ namespace WelleRia
 
         static TC_GOPSequence()
         {
-            SortedList lst = new SortedList();
             // The synchronized wrapper serializes access to the shared list.
-            _instances = SortedList.Synchronized(lst);
+            _instances = SortedList.Synchronized(new SortedList());
 
             TC_GOPSequence x;
             x = new TC_GOPSequence(0, "Auto");
