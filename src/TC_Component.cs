@@ -152,10 +152,10 @@ namespace WelleRia
                 pTranscodeComponent.SetTranscoderParms(ref this._EncodingParam);
 
                 // start transcoding in a new thread
-                Thread _pTranscodeThread = new Thread(pTranscodeComponent.Transcode);
+                Thread pTranscodeThread = new Thread(pTranscodeComponent.Transcode);
                 // The component's Transcode runs on this worker thread while the calling thread
                 // polls. Encode itself blocks until the job ends or is cancelled.
-                _pTranscodeThread.Start();
+                pTranscodeThread.Start();
 
 
                 //make sure transcoding is going
@@ -314,19 +314,19 @@ namespace WelleRia
         /// </summary>
         public void GetDestinationInfo(out long estimatedFileSize,out int estimatedDuration)
 		{
-			_DEST_FILE_INFO info;
+			_DEST_FILE_INFO destInfo;
 			IATITranscodeComp component = new ATIXCodeComponentClass();
 
             try
             {
-                _SOURCE_FILE_INFO info_ = new _SOURCE_FILE_INFO();
+                _SOURCE_FILE_INFO sourceInfo = new _SOURCE_FILE_INFO();
 
                 // Source info goes into a local, so _SourceInfo stays unchanged. Setup must
                 // precede GetOutputInfo.
-                component.SetupTranscodeSource(ref info_, _EncodingSource);
-                component.GetOutputInfo(ref _EncodingParam, out info);
-                estimatedFileSize = info.dwEstimatedFileSize;
-                estimatedDuration = info.lDuration;
+                component.SetupTranscodeSource(ref sourceInfo, _EncodingSource);
+                component.GetOutputInfo(ref _EncodingParam, out destInfo);
+                estimatedFileSize = destInfo.dwEstimatedFileSize;
+                estimatedDuration = destInfo.lDuration;
             }
             finally
             {

@@ -20,17 +20,17 @@ namespace WelleRia
             // The synchronized wrapper serializes access to the shared list.
             _instances = SortedList.Synchronized(new SortedList());
 
-            TC_GOPSequence x;
-            x = new TC_GOPSequence(0, "Auto");
-            _instances.Add(x.Name, x);
-            x = new TC_GOPSequence(1, "I");
-            _instances.Add(x.Name, x);
-            x = new TC_GOPSequence(2, "I P");
-            _instances.Add(x.Name, x);
-            x = new TC_GOPSequence(3, "I B P");
-            _instances.Add(x.Name, x);
-            x = new TC_GOPSequence(4, "I B B P");
-            _instances.Add(x.Name, x);
+            TC_GOPSequence sequence;
+            sequence = new TC_GOPSequence(0, "Auto");
+            _instances.Add(sequence.Name, sequence);
+            sequence = new TC_GOPSequence(1, "I");
+            _instances.Add(sequence.Name, sequence);
+            sequence = new TC_GOPSequence(2, "I P");
+            _instances.Add(sequence.Name, sequence);
+            sequence = new TC_GOPSequence(3, "I B P");
+            _instances.Add(sequence.Name, sequence);
+            sequence = new TC_GOPSequence(4, "I B B P");
+            _instances.Add(sequence.Name, sequence);
         }
         
         private int _id = -1;
