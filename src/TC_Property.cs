@@ -115,7 +115,7 @@ namespace WelleRia
         /// <summary>
         /// Balance between encode speed and quality, 75 by default.
         /// </summary>
-        public int BalanceSQ = 75;               // Balance Speech Quality
+        public int BalanceSQ = 75;               // Balance Speed Quality
         public int FramesPerGOP = 15;             // the number of frames per GOP
         public string SrcFile = string.Empty;     // source file
         public string DstFile;                    // destination file
